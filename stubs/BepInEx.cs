@@ -1,5 +1,4 @@
 // Stand-in for the BepInEx mod loader: the plugin attribute, the plugin base and its console log.
-using System;
 using System.Reflection;
 using BepInEx.Logging;
 using UnityEngine;
@@ -7,17 +6,10 @@ using UnityEngine;
 namespace BepInEx
 {
     [AttributeUsage(AttributeTargets.Class)]
-    public class BepInPlugin : Attribute
+    public class BepInPlugin(string GUID, string Name, string Version) : Attribute
     {
-        public string GUID, Name;
-        public Version Version;
-
-        public BepInPlugin(string GUID, string Name, string Version)
-        {
-            this.GUID = GUID;
-            this.Name = Name;
-            this.Version = new Version(Version);
-        }
+        public string GUID = GUID, Name = Name;
+        public Version Version = new(Version);
     }
 
     public class PluginInfo
@@ -40,12 +32,8 @@ namespace BepInEx
 
 namespace BepInEx.Logging
 {
-    public class ManualLogSource
+    public class ManualLogSource(string sourceName)
     {
-        readonly string sourceName;
-
-        public ManualLogSource(string sourceName) => this.sourceName = sourceName;
-
         public void LogInfo(object data) => Console.WriteLine($"[Info   :{sourceName}] {data}");
     }
 }

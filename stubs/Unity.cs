@@ -1,14 +1,11 @@
 // Stand-in for the Unity engine: only the members the mod and its host call.
 // GameObject.Frame plays one engine frame for the behaviours on that object.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
+    public enum HideFlags { None, HideAndDontSave }
 
     public static class Time
     {
@@ -28,6 +25,7 @@ namespace UnityEngine
     public class GameObject
     {
         readonly List<Component> components = new();
+        internal readonly List<IEnumerator> coroutines = new();
         public Transform transform = new();
         public HideFlags hideFlags;
 
@@ -45,20 +43,17 @@ namespace UnityEngine
         public void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            var behaviours = components.OfType<MonoBehaviour>().ToList();
-            var waiting = behaviours.SelectMany(b => b.coroutines).ToList();
-            foreach (var behaviour in behaviours)
+            var waiting = coroutines.ToList();
+            foreach (var behaviour in components.OfType<MonoBehaviour>().ToList())
             {
                 if (!behaviour.started)
-                {
-                    behaviour.started = true;
                     Call(behaviour, "Start");
-                }
+                behaviour.started = true;
                 Call(behaviour, "Update");
             }
-            foreach (var coroutine in waiting)
-                if (coroutine.owner.coroutines.Contains(coroutine) && !coroutine.routine.MoveNext())
-                    coroutine.owner.coroutines.Remove(coroutine);
+            foreach (var routine in waiting)
+                if (coroutines.Contains(routine) && !routine.MoveNext())
+                    coroutines.Remove(routine);
         }
 
         static void Call(object target, string method) =>
@@ -72,39 +67,28 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
-    public class Coroutine
+    public class Coroutine(IEnumerator routine)
     {
-        internal IEnumerator routine;
-        internal MonoBehaviour owner;
+        internal IEnumerator routine = routine;
     }
 
     public class MonoBehaviour : Component
     {
-        internal readonly List<Coroutine> coroutines = new();
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            var coroutine = new Coroutine { routine = routine, owner = this };
             if (routine.MoveNext())
-                coroutines.Add(coroutine);
-            return coroutine;
+                gameObject.coroutines.Add(routine);
+            return new Coroutine(routine);
         }
 
-        public void StopCoroutine(Coroutine coroutine) => coroutines.Remove(coroutine);
+        public void StopCoroutine(Coroutine coroutine) => gameObject.coroutines.Remove(coroutine.routine);
     }
 
-    public struct Quaternion
+    public struct Quaternion(float x, float y, float z, float w)
     {
-        public float x, y, z, w;
-
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
+        public float x = x, y = y, z = z, w = w;
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -113,13 +97,11 @@ namespace UnityEngine
             a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 
         // Degrees, turned about z, then x, then y.
-        public static Quaternion Euler(float x, float y, float z) => About(0, 1, 0, y) * About(1, 0, 0, x) * About(0, 0, 1, z);
+        public static Quaternion Euler(float x, float y, float z) =>
+            new Quaternion(0, Sin(y), 0, Cos(y)) * new Quaternion(Sin(x), 0, 0, Cos(x)) * new Quaternion(0, 0, Sin(z), Cos(z));
 
-        static Quaternion About(float axisX, float axisY, float axisZ, float degrees)
-        {
-            float half = degrees * MathF.PI / 360f, sin = MathF.Sin(half);
-            return new(axisX * sin, axisY * sin, axisZ * sin, MathF.Cos(half));
-        }
+        static float Sin(float degrees) => MathF.Sin(degrees * MathF.PI / 360);
+        static float Cos(float degrees) => MathF.Cos(degrees * MathF.PI / 360);
     }
 
     public class Rigidbody : Component
@@ -129,12 +111,8 @@ namespace UnityEngine
         public void MoveRotation(Quaternion rotation) => this.rotation = rotation;
     }
 
-    public class Mesh
+    public class Mesh(params string[] blendShapeNames)
     {
-        readonly string[] blendShapeNames;
-
-        public Mesh(params string[] blendShapeNames) => this.blendShapeNames = blendShapeNames;
-
         public int GetBlendShapeIndex(string blendShapeName) => Array.IndexOf(blendShapeNames, blendShapeName);
     }
 
