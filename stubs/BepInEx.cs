@@ -1,39 +1,28 @@
-// Stand-in for the BepInEx mod loader: the plugin attribute, the plugin base and its console log.
+// Stand-in for the BepInEx mod loader.
 using System.Reflection;
 using BepInEx.Logging;
 using UnityEngine;
 
 namespace BepInEx
 {
-    [AttributeUsage(AttributeTargets.Class)]
     public class BepInPlugin(string GUID, string Name, string Version) : Attribute
     {
-        public string GUID = GUID, Name = Name;
-        public Version Version = new(Version);
+        public string GUID = GUID, Name = Name, Version = Version;
     }
 
-    public class PluginInfo
-    {
-        public BepInPlugin Metadata;
-    }
+    public class PluginInfo { public BepInPlugin Metadata; }
 
     public class BaseUnityPlugin : MonoBehaviour
     {
-        public PluginInfo Info { get; }
-        protected ManualLogSource Logger { get; }
-
-        protected BaseUnityPlugin()
-        {
-            Info = new PluginInfo { Metadata = GetType().GetCustomAttribute<BepInPlugin>() };
-            Logger = new ManualLogSource(Info.Metadata.Name);
-        }
+        public PluginInfo Info => new() { Metadata = GetType().GetCustomAttribute<BepInPlugin>() };
+        protected ManualLogSource Logger => new();
     }
 }
 
 namespace BepInEx.Logging
 {
-    public class ManualLogSource(string sourceName)
+    public class ManualLogSource
     {
-        public void LogInfo(object data) => Console.WriteLine($"[Info   :{sourceName}] {data}");
+        public void LogInfo(object data) => Console.WriteLine(data);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's Trap and Sound: only the members the mod uses.
+// Stand-in for the game's Trap and Sound.
 using UnityEngine;
 
 public class Trap : MonoBehaviour

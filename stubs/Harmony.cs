@@ -1,8 +1,7 @@
-// Adds to the real Lib.Harmony the UnpatchSelf that the loader's Harmony has; it hands on to UnpatchAll.
-namespace HarmonyLib
+// Adds the loader's UnpatchSelf to the real Lib.Harmony, handing on to UnpatchAll.
+namespace HarmonyLib;
+
+public static class HarmonyExtensions
 {
-    public static class HarmonyExtensions
-    {
-        public static void UnpatchSelf(this Harmony harmony) => harmony.UnpatchAll(harmony.Id);
-    }
+    public static void UnpatchSelf(this Harmony harmony) => harmony.UnpatchAll(harmony.Id);
 }
