@@ -14,8 +14,11 @@ public static class Host
         return trap;
     }
 
-    public static double Angle(OiiaCatTrap trap) =>
-        (Math.Atan2(trap.GetComponent<Rigidbody>().rotation.value.Y, trap.GetComponent<Rigidbody>().rotation.value.W) * 360 / Math.PI + 360) % 360;
+    public static double Angle(OiiaCatTrap trap)
+    {
+        var rotation = trap.GetComponent<Rigidbody>().rotation.value;
+        return (Math.Atan2(rotation.Y, rotation.W) * 360 / Math.PI + 360) % 360;
+    }
 
     public static void Main(string[] args)
     {
