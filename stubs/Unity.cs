@@ -30,7 +30,7 @@ public class GameObject
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-    // Start once, Update, then the coroutines that were waiting before this frame.
+    // Start once, Update, then the coroutines already waiting.
     public void Frame(float deltaTime)
     {
         Time.deltaTime = deltaTime;
@@ -80,7 +80,6 @@ public struct Quaternion(Numerics value)
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new(a.value * b.value);
 
-    // Degrees, turned about z, then x, then y.
     public static Quaternion Euler(float x, float y, float z) => new(Numerics.CreateFromYawPitchRoll(y * Radians, x * Radians, z * Radians));
 
     const float Radians = MathF.PI / 180;

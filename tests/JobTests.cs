@@ -66,6 +66,9 @@ public class JobTests
         Frames(trap, 2);
         Assert.True(trap.enemyInvestigate && trap.LoopSound.playing && trap.OiiaCatRenderer.GetBlendShapeWeight(0) == 100);
         Assert.Equal(3 * 30.67, Host.Angle(trap), 0.01);
+        trap = Touched(0);
+        trap.OiiaCatRenderer = null;
+        Frames(trap, 2).TrapStop();
     }
 
     [Fact]

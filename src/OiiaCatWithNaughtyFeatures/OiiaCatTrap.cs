@@ -68,7 +68,7 @@ namespace OiiaCatWithNaughtyFeatures
             {
                 enemyInvestigate = true;
                 trapPlaying = true;
-                OiiaCatRenderer.SetBlendShapeWeight(muchkinBlendShapeIndex, 100f);
+                OiiaCatRenderer?.SetBlendShapeWeight(muchkinBlendShapeIndex, 100f);
                 // Restart rotation every frame
                 if (rotationCoroutine != null)
                     StopCoroutine(rotationCoroutine);
@@ -83,7 +83,7 @@ namespace OiiaCatWithNaughtyFeatures
         {
             trapActive = false;
             trapPlaying = false;
-            OiiaCatRenderer.SetBlendShapeWeight(muchkinBlendShapeIndex, 0f);
+            OiiaCatRenderer?.SetBlendShapeWeight(muchkinBlendShapeIndex, 0f);
         }
         public void OiiaCatTrapActivated()
         {
