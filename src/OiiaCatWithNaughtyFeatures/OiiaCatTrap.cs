@@ -54,7 +54,7 @@ namespace OiiaCatWithNaughtyFeatures
         {
             base.Update();
 
-            if (trapStart == true)
+            if (trapStart)
             {
                 OiiaCatTrapActivated();
             }
