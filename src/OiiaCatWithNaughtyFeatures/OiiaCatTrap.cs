@@ -39,10 +39,9 @@ namespace OiiaCatWithNaughtyFeatures
             base.Start();
             if (OiiaCatRenderer != null)
             {
-                Mesh mesh = OiiaCatRenderer.sharedMesh;
                 // Stays -1 when the shape is missing, and that index is still passed to
                 // SetBlendShapeWeight later.
-                muchkinBlendShapeIndex = mesh.GetBlendShapeIndex("body.Muchkin1");
+                muchkinBlendShapeIndex = OiiaCatRenderer.sharedMesh.GetBlendShapeIndex("body.Muchkin1");
                 if (muchkinBlendShapeIndex < 0)
                     Debug.LogWarning("BlendShape 'body.Muchkin1' not found!");
             }
